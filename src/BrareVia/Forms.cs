@@ -1,0 +1,7 @@
+using System.Windows.Forms;
+
+namespace BrareVia
+{
+    enum SearchType { FiscalReceipts, CancelledReceipts, NonFiscal, Reports }
+    enum Message { NoData, OperationFailed, TypeFiscalRcepits, TypeCancelledRecepits, TypeNonFiscalDocuments, TypeReports }
+}
