@@ -69,7 +69,7 @@ namespace BrareVia
 
             try
             {                
-                string[] directories = Directory.GetDirectories(tbFolder.Text);                
+                string[] directories = Directory.GetDirectories(tbFolder.Text).OrderBy(d => d, StringComparer.OrdinalIgnoreCase).ToArray();                
                 foreach (string directory in directories)
                 {
                     string s = Path.GetFileName(directory);

@@ -67,7 +67,7 @@ namespace BrareVia
 
         private static void _Parse(string dir)
         {
-            foreach (var file in Directory.GetFiles(dir, "*.day"))
+            foreach (var file in Directory.GetFiles(dir, "*.day").OrderBy(f => f, StringComparer.OrdinalIgnoreCase))
             {
                 var text = File.ReadAllLines(file, Encoding.GetEncoding(1250));
 
@@ -107,7 +107,7 @@ namespace BrareVia
                     }
                 }
             }
-            foreach (var subdir in Directory.GetDirectories(dir))
+            foreach (var subdir in Directory.GetDirectories(dir).OrderBy(d => d, StringComparer.OrdinalIgnoreCase))
             {
                 _Parse(subdir);
             }
