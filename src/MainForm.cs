@@ -830,11 +830,12 @@ namespace BrareVia
         }
 
         private void GetDateInfo(List<DataObject> objects, out DateTime fromDate, out DateTime toDate) {
-            fromDate = DateTime.Now;
-            toDate = DateTime.Now;
+            DateTime now = DateTime.Now;
+            fromDate = now;
+            toDate = now;
             foreach (var obj in objects) {
-                if (obj.Date.Date < fromDate || fromDate == DateTime.Now) fromDate = obj.Date.Date;
-                if (obj.Date.Date > toDate || toDate == DateTime.Now) toDate = obj.Date.Date;
+                if (obj.Date.Date < fromDate || fromDate == now) fromDate = obj.Date.Date;
+                if (obj.Date.Date > toDate || toDate == now) toDate = obj.Date.Date;
             }
         }
 
