@@ -1115,6 +1115,7 @@ namespace BrareVia
                         float lineHeight = printFont.GetHeight(ev.Graphics);
                         RectangleF rectangle = ev.MarginBounds;
                         RectangleF rectangle2 = ev.PageSettings.PrintableArea;
+                        if (rectangle2.IsEmpty) { rectangle2 = ev.PageBounds; ev.Graphics.ScaleTransform(0.72f, 0.72f); } // Mono: no printable area, and it draws in points
                         int PageWidth = (int)Math.Floor(docToPrint.OriginAtMargins ? rectangle.Width : (ev.PageSettings.Landscape ? rectangle2.Height : rectangle2.Width));
                         int PageHeight = (int)Math.Floor(docToPrint.OriginAtMargins ? rectangle.Height : (ev.PageSettings.Landscape ? rectangle2.Width : rectangle2.Height));
                         PageWidth -= 70;
