@@ -23,7 +23,7 @@ namespace BrareVia {
 			int i = int.Parse(l[0]) * 1000;
 
 			if (l.Length > 1) {
-				i += int.Parse(l[1]);
+				i += s.StartsWith("-") ? -int.Parse(l[1]) : int.Parse(l[1]);
 			}
 			return i;
 		}
@@ -34,7 +34,7 @@ namespace BrareVia {
 			int i = int.Parse(l[0]) * 100;
 
 			if (l.Length > 1) {
-				i += int.Parse(l[1]);
+				i += s.StartsWith("-") ? -int.Parse(l[1]) : int.Parse(l[1]);
 			}
 			return i;
 		}
@@ -103,7 +103,7 @@ namespace BrareVia {
 
 			// Allow double spaces eg "         --------------------"
 
-			for (int i = 1; i < line.Length - 1; i++) {
+			for (int i = line.Length - line.TrimStart(' ').Length; i < line.Length - 1; i++) {
 				if (line[i] != line[i + 1])
 					return false;
 			}

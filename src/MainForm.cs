@@ -436,7 +436,10 @@ namespace BrareVia
             StringBuilder sb = new StringBuilder();
             sb.AppendLine("WYSZUKIWANIE TOWARU");
             sb.AppendLine("Nazwa: " + lookingName);
-            if (cbFilterPeriod.Checked)
+            if (cbFilterMonth.Checked)
+            {
+                sb.AppendLine("Zakres: " + cbMonth.SelectedItem);
+            } else if (cbFilterPeriod.Checked || cbReportFrom.SelectedIndex == -1)
             {
                 sb.AppendLine("Zakres: " + dtDateFrom.Value.ToString("dd-MM-yyyy") + " -> " + dtDateTo.Value.ToString("dd-MM-yyyy"));
             } else {

@@ -123,6 +123,16 @@ namespace BrareVia.Tests
                 Assert.StartsWith("WYSZUKIWANIE TOWARU" + Environment.NewLine, d.Info);
                 Assert.Equal(9, d.Info.Split('\n').Count(l => l.StartsWith("000")));
                 Assert.Matches(@"POZ\.: 9 +ILOŚĆ: 20\.000 +KWOTA: 58\.94 +PLN", d.Info);
+
+                d.Check("cbFilterMonth");
+                d.Get<ComboBox>("cbMonth").SelectedIndex = 1;
+                Assert.Contains("Zakres: " + new DateTime(2015, 12, 1).ToString("yyyy/MM") + Environment.NewLine, d.Info);
+                Assert.Matches(@"POZ\.: 2 +ILOŚĆ: 6\.000 +KWOTA: 23\.40 +PLN", d.Info);
+
+                d.Check("cbFilterMonth", false);
+                d.Select("cbSDCardNum", "002");
+                Assert.Contains("Zakres: 02-12-2015 -> 02-12-2015" + Environment.NewLine, d.Info);
+                Assert.Matches(@"POZ\.: 1 +ILOŚĆ: 1\.000 +KWOTA: 0\.40 +PLN", d.Info);
             }
         }
 

@@ -64,6 +64,12 @@ namespace BrareVia.Tests
 
             Assert.Equal(new[] { true, false }, new[] { sales[3].Cancelled, sales[4].Cancelled });
             Assert.Equal(0, sales[3].ZReportNum);
+
+            var weighed = new SaleObject();
+            Assert.True(weighed.Parse(new[] { "NIP: 584-025-35-71", "16-11-2015 09:15 00000102", "          PARAGON FISKALNY", "         ----------",
+                "KIEŁBASA   1.250x19.98   24.98 A", "KIEŁBASA   -0.500x19.98   -9.99 A", "         ----------", "00001/0002 #01 KIEROWNIK        16-11-2015 09:15" }));
+            Assert.Equal(new[] { 750, 0 }, weighed.Items.Select(i => i.Quantity));
+            Assert.Equal(new[] { 2498, -999 }, weighed.Items.Select(i => i.TotalPrice));
         }
 
         [Fact]
