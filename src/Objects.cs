@@ -175,16 +175,16 @@ namespace BrareVia
                     item = Data[i];
                     if (item.Contains("NR RAPORTU:"))
                     {
-                        var _lhitem = item.Split(' ');
-                        ZReportNum = Convert.ToInt32(_lhitem[_lhitem.Length - 1]);
+                        var words = item.Split(' ');
+                        ZReportNum = Convert.ToInt32(words[words.Length - 1]);
 
-                        int _lilen = item.Length;
+                        int lineLength = item.Length;
 
                         Data[i] = Date.ToString("dd-MM-yyyy HH:mm");
-                        string _luint = "NR RAPORTU: " + ZReportNum.ToString("D4");
-                        for (int k = Data[i].Length; k < _lilen - _luint.Length; k++)
+                        string reportNumber = "NR RAPORTU: " + ZReportNum.ToString("D4");
+                        for (int k = Data[i].Length; k < lineLength - reportNumber.Length; k++)
                             Data[i] = Data[i] + " ";
-                        Data[i] = Data[i] + _luint;
+                        Data[i] = Data[i] + reportNumber;
                     }
                 }
 
@@ -255,7 +255,7 @@ namespace BrareVia
 
         protected override bool TryParse(int index)
         {
-            string[] _lbuff;
+            string[] parts;
 
             try
             {
@@ -273,36 +273,36 @@ namespace BrareVia
                     }
                     if (Data[index][0] != ' ' && Data[index][0] != '#')
                     {
-                        _lbuff = Split(Data[index]);
-                        if ((Data[index].StartsWith("RABAT") || Data[index].StartsWith("MAR")) && _lbuff.Length <= 3)
+                        parts = Split(Data[index]);
+                        if ((Data[index].StartsWith("RABAT") || Data[index].StartsWith("MAR")) && parts.Length <= 3)
                         {
                             if (Items.Count > 0)
                             {
                                 int j = 1;
-                                if (_lbuff.Length >= 3)
+                                if (parts.Length >= 3)
                                 {
-                                    Items[Items.Count - 1].DiscountPercent = _lbuff[j++];
+                                    Items[Items.Count - 1].DiscountPercent = parts[j++];
                                 }
-                                Items[Items.Count - 1].Discount = _lbuff[j++];
+                                Items[Items.Count - 1].Discount = parts[j++];
                             }
                         }
                         else
                         {
-                            _lbuff = Split(GetItemLine(ref index));
+                            parts = Split(GetItemLine(ref index));
                             
-                            int count = _lbuff.Length - 1;
+                            int count = parts.Length - 1;
 
                             SaleItem newItem = new SaleItem();
                             
-                            newItem.Group = _lbuff[count--];
-                            newItem.TotalPrice = GetAmount(_lbuff[count--]);
-                            newItem.Quantity = GetQuantity(_lbuff[count].Split('x')[0]);
-                            newItem.Price = GetAmount(_lbuff[count].Split('x')[1]);
+                            newItem.Group = parts[count--];
+                            newItem.TotalPrice = GetAmount(parts[count--]);
+                            newItem.Quantity = GetQuantity(parts[count].Split('x')[0]);
+                            newItem.Price = GetAmount(parts[count].Split('x')[1]);
 
                             count--;
                             for (int j = 0; j <= count; j++)
                             {
-                                newItem.Name += _lbuff[j] + " ";
+                                newItem.Name += parts[j] + " ";
                             }
                             newItem.Name = newItem.Name.Trim();
                             Items.Add(newItem);
@@ -315,10 +315,10 @@ namespace BrareVia
                 {
                     if (Data[index][5] == '/' && Data[index][11] == '#')
                     {
-                        _lbuff = Data[index].Split(new char[]{'/',' '});
-                        SaleNum = Int32.Parse(_lbuff[0]);
-                        ZReportNum = Int32.Parse(_lbuff[1]);
-                        Date = DateTime.ParseExact(_lbuff[_lbuff.Length - 2] + " " + _lbuff[_lbuff.Length - 1], "dd-MM-yyyy HH:mm", null);
+                        parts = Data[index].Split(new char[]{'/',' '});
+                        SaleNum = Int32.Parse(parts[0]);
+                        ZReportNum = Int32.Parse(parts[1]);
+                        Date = DateTime.ParseExact(parts[parts.Length - 2] + " " + parts[parts.Length - 1], "dd-MM-yyyy HH:mm", null);
                         break;
                     }
                     if (Data[index].Contains(" S U M A "))
@@ -334,21 +334,21 @@ namespace BrareVia
                     }
                     if (Data[index].StartsWith("SP.OP."))
                     {
-                        _lbuff = Split(GetItemLine(ref index));
+                        parts = Split(GetItemLine(ref index));
                         SaleTaxGroup newItem = new SaleTaxGroup();
-                        newItem.TotalAmount = _lbuff[1];
-                        newItem.Percent = _lbuff[4];
-                        newItem.TaxAmount = _lbuff[5];
-                        TaxGroups[_lbuff[3]] = newItem;
+                        newItem.TotalAmount = parts[1];
+                        newItem.Percent = parts[4];
+                        newItem.TaxAmount = parts[5];
+                        TaxGroups[parts[3]] = newItem;
                     }
                     if (Data[index].StartsWith("SP.ZW."))
                     {
-                        _lbuff = Split(GetItemLine(ref index));
+                        parts = Split(GetItemLine(ref index));
                         SaleTaxGroup newItem = new SaleTaxGroup();
-                        newItem.TotalAmount = _lbuff[1];
+                        newItem.TotalAmount = parts[1];
                         newItem.Percent = "SP.ZW.PTU";
                         newItem.TaxAmount = "0";
-                        TaxGroups[_lbuff[0].Substring("SP.ZW.".Length)] = newItem;
+                        TaxGroups[parts[0].Substring("SP.ZW.".Length)] = newItem;
                     }
                 }
 
