@@ -48,7 +48,7 @@ namespace BrareVia
             this.groupBox2 = new System.Windows.Forms.GroupBox();
             this.tbInfoDateTo = new System.Windows.Forms.TextBox();
             this.tbInfoDateFrom = new System.Windows.Forms.TextBox();
-            this.tbInfolToNumber = new System.Windows.Forms.TextBox();
+            this.tbInfoToNumber = new System.Windows.Forms.TextBox();
             this.tbInfoFromNumber = new System.Windows.Forms.TextBox();
             this.tbInfoTotalReports = new System.Windows.Forms.TextBox();
             this.lblInfoDateTo = new System.Windows.Forms.Label();
@@ -126,7 +126,7 @@ namespace BrareVia
             this.cbFilterFullMatch.TabIndex = 4;
             this.cbFilterFullMatch.Text = "Full match";
             this.cbFilterFullMatch.UseVisualStyleBackColor = true;
-            this.cbFilterFullMatch.CheckedChanged += new System.EventHandler(this.cbFullMatch_CheckedChanged);
+            this.cbFilterFullMatch.CheckedChanged += new System.EventHandler(this.cbFilterFullMatch_CheckedChanged);
             // 
             // gbSearchFilter
             // 
@@ -280,7 +280,7 @@ namespace BrareVia
             this.rbItemsShowSummary.TabIndex = 22;
             this.rbItemsShowSummary.Text = "Show Summary";
             this.rbItemsShowSummary.UseVisualStyleBackColor = true;
-            this.rbItemsShowSummary.CheckedChanged += new System.EventHandler(this.rbList_CheckedChanged);
+            this.rbItemsShowSummary.CheckedChanged += new System.EventHandler(this.rbItemsShowSummary_CheckedChanged);
             // 
             // rbItemsShowFull
             // 
@@ -293,7 +293,7 @@ namespace BrareVia
             this.rbItemsShowFull.TabStop = true;
             this.rbItemsShowFull.Text = "Show Full";
             this.rbItemsShowFull.UseVisualStyleBackColor = true;
-            this.rbItemsShowFull.CheckedChanged += new System.EventHandler(this.rbResults_CheckedChanged);
+            this.rbItemsShowFull.CheckedChanged += new System.EventHandler(this.rbItemsShowFull_CheckedChanged);
             // 
             // dtDateTo
             // 
@@ -304,7 +304,7 @@ namespace BrareVia
             this.dtDateTo.Size = new System.Drawing.Size(211, 20);
             this.dtDateTo.TabIndex = 20;
             this.dtDateTo.Value = new System.DateTime(2015, 11, 17, 0, 0, 0, 0);
-            this.dtDateTo.ValueChanged += new System.EventHandler(this.dtToDate_ValueChanged);
+            this.dtDateTo.ValueChanged += new System.EventHandler(this.dtDateTo_ValueChanged);
             // 
             // dtDateFrom
             // 
@@ -315,7 +315,7 @@ namespace BrareVia
             this.dtDateFrom.Size = new System.Drawing.Size(211, 20);
             this.dtDateFrom.TabIndex = 19;
             this.dtDateFrom.Value = new System.DateTime(2015, 11, 17, 0, 0, 0, 0);
-            this.dtDateFrom.ValueChanged += new System.EventHandler(this.dtFromDate_ValueChanged);
+            this.dtDateFrom.ValueChanged += new System.EventHandler(this.dtDateFrom_ValueChanged);
             // 
             // lblDateTo
             // 
@@ -433,7 +433,7 @@ namespace BrareVia
             this.cbVATGroup.Name = "cbVATGroup";
             this.cbVATGroup.Size = new System.Drawing.Size(105, 21);
             this.cbVATGroup.TabIndex = 6;
-            this.cbVATGroup.SelectedIndexChanged += new System.EventHandler(this.cbSearchVAT_SelectedIndexChanged);
+            this.cbVATGroup.SelectedIndexChanged += new System.EventHandler(this.cbVATGroup_SelectedIndexChanged);
             // 
             // cbFilterVAT
             // 
@@ -450,7 +450,7 @@ namespace BrareVia
             // 
             this.groupBox2.Controls.Add(this.tbInfoDateTo);
             this.groupBox2.Controls.Add(this.tbInfoDateFrom);
-            this.groupBox2.Controls.Add(this.tbInfolToNumber);
+            this.groupBox2.Controls.Add(this.tbInfoToNumber);
             this.groupBox2.Controls.Add(this.tbInfoFromNumber);
             this.groupBox2.Controls.Add(this.tbInfoTotalReports);
             this.groupBox2.Controls.Add(this.lblInfoDateTo);
@@ -481,13 +481,13 @@ namespace BrareVia
             this.tbInfoDateFrom.Size = new System.Drawing.Size(110, 20);
             this.tbInfoDateFrom.TabIndex = 32;
             // 
-            // tbInfolToNumber
+            // tbInfoToNumber
             // 
-            this.tbInfolToNumber.Location = new System.Drawing.Point(109, 64);
-            this.tbInfolToNumber.Name = "tbInfolToNumber";
-            this.tbInfolToNumber.ReadOnly = true;
-            this.tbInfolToNumber.Size = new System.Drawing.Size(110, 20);
-            this.tbInfolToNumber.TabIndex = 31;
+            this.tbInfoToNumber.Location = new System.Drawing.Point(109, 64);
+            this.tbInfoToNumber.Name = "tbInfoToNumber";
+            this.tbInfoToNumber.ReadOnly = true;
+            this.tbInfoToNumber.Size = new System.Drawing.Size(110, 20);
+            this.tbInfoToNumber.TabIndex = 31;
             // 
             // tbInfoFromNumber
             // 
@@ -743,7 +743,7 @@ namespace BrareVia
         private System.Windows.Forms.Button btCardInfo;
         private System.Windows.Forms.TextBox tbInfoDateTo;
         private System.Windows.Forms.TextBox tbInfoDateFrom;
-        private System.Windows.Forms.TextBox tbInfolToNumber;
+        private System.Windows.Forms.TextBox tbInfoToNumber;
         private System.Windows.Forms.TextBox tbInfoFromNumber;
         private System.Windows.Forms.TextBox tbInfoTotalReports;
         private System.Windows.Forms.RadioButton rbListReports;

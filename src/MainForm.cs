@@ -153,7 +153,7 @@ namespace BrareVia
 
             tbInfoTotalReports.Text = cbReportFrom.Items.Count.ToString();
             tbInfoFromNumber.Text = minReport.ToString("D4");
-            tbInfolToNumber.Text = maxReport.ToString("D4");
+            tbInfoToNumber.Text = maxReport.ToString("D4");
             tbInfoDateFrom.Text = minDate.Date.ToString("dd-MM-yyyy");
             tbInfoDateTo.Text = maxDate.Date.ToString("dd-MM-yyyy");
             dataMinDate = minDate;
@@ -366,7 +366,7 @@ namespace BrareVia
             return sb.ToString();
         }
 
-        private List<DataObject> FilterSalesByItemSmmary(List<DataObject> objects)
+        private List<DataObject> FilterSalesByItemSummary(List<DataObject> objects)
         {
             List<DataObject> newFound = new List<DataObject>();
             StringBuilder all = new StringBuilder();
@@ -636,12 +636,12 @@ namespace BrareVia
             if (objects.Count>0) {
                 nip = objects[0].NIP;
             }
-            StringBuilder sbApendix = new StringBuilder();
-            sbApendix.AppendLine(nip);
-            sbApendix.AppendLine(DateTime.Now.ToString("dd-MM-yyyy"));
-            sbApendix.Append(GenerateReportsHeader("RAPORT MIESIĘCZNY Z KOPII ELEKTRONICZNEJ", "RAPORT OKRESOWY Z KOPII ELEKTRONICZNEJ", FromReport, ToReport, fromDate, toDate, linelen));
-            sbApendix.AppendLine(separator);
-            sbData.Append(sbApendix);
+            StringBuilder sbHeader = new StringBuilder();
+            sbHeader.AppendLine(nip);
+            sbHeader.AppendLine(DateTime.Now.ToString("dd-MM-yyyy"));
+            sbHeader.Append(GenerateReportsHeader("RAPORT MIESIĘCZNY Z KOPII ELEKTRONICZNEJ", "RAPORT OKRESOWY Z KOPII ELEKTRONICZNEJ", FromReport, ToReport, fromDate, toDate, linelen));
+            sbHeader.AppendLine(separator);
+            sbData.Append(sbHeader);
             string currency = "";
 
             for (int i=0;i<objects.Count;i++) {
@@ -731,7 +731,7 @@ namespace BrareVia
         private List<DataObject> FilterReportsSummaryPartial(List<DataObject> objects) {
             List<DataObject> newFound = new List<DataObject>();
             Dictionary<string, string> Totals = new Dictionary<string, string>();
-            StringBuilder sbApendix = new StringBuilder();
+            StringBuilder sbHeader = new StringBuilder();
             StringBuilder sbData = new StringBuilder();
             List<string> OldRates = new List<string>();
             int linelen = GetLineLen(objects);
@@ -780,14 +780,14 @@ namespace BrareVia
             DateTime toDate = DateTime.Now;
             GetDateInfo(newFound, out fromDate, out toDate);
 
-            sbApendix.AppendLine(nip);
-            sbApendix.AppendLine(DateTime.Now.ToString("dd-MM-yyyy"));
+            sbHeader.AppendLine(nip);
+            sbHeader.AppendLine(DateTime.Now.ToString("dd-MM-yyyy"));
             
-            sbApendix.AppendLine(CenterString("# N I E F I S K A L N Y #", linelen));
-            sbApendix.Append(GenerateReportsHeader(false, !cbFilterPeriod.Checked, "SKRÓCONY RAPORT OKRESOWY", "SKRÓCONY RAPORT OKRESOWY", FromReport, ToReport, fromDate, toDate, linelen));
-            sbApendix.AppendLine(separator);            
+            sbHeader.AppendLine(CenterString("# N I E F I S K A L N Y #", linelen));
+            sbHeader.Append(GenerateReportsHeader(false, !cbFilterPeriod.Checked, "SKRÓCONY RAPORT OKRESOWY", "SKRÓCONY RAPORT OKRESOWY", FromReport, ToReport, fromDate, toDate, linelen));
+            sbHeader.AppendLine(separator);            
             
-            sbData.Insert(0, sbApendix.ToString());
+            sbData.Insert(0, sbHeader.ToString());
             
             sbData.AppendLine(separator);
 
@@ -855,7 +855,7 @@ namespace BrareVia
                 if (rbListItems.Checked)
                 {
                     if (rbItemsShowFull.Checked) found = FilterSalesByItem(newFound);
-                    if (rbItemsShowSummary.Checked) found = FilterSalesByItemSmmary(newFound);
+                    if (rbItemsShowSummary.Checked) found = FilterSalesByItemSummary(newFound);
                 }
                 if (rbListReports.Checked) {
                     if (rbReportsShowFull.Checked) found = FilterReports(newFound);
@@ -905,12 +905,12 @@ namespace BrareVia
             }
         }
 
-        private void cbFullMatch_CheckedChanged(object sender, EventArgs e)
+        private void cbFilterFullMatch_CheckedChanged(object sender, EventArgs e)
         {
             FilterResults();
         }
 
-        private void cbSearchVAT_SelectedIndexChanged(object sender, EventArgs e)
+        private void cbVATGroup_SelectedIndexChanged(object sender, EventArgs e)
         {
             FilterResults();
         }
@@ -955,7 +955,7 @@ namespace BrareVia
             FilterResults();
         }
 
-        private void dtFromDate_ValueChanged(object sender, EventArgs e)
+        private void dtDateFrom_ValueChanged(object sender, EventArgs e)
         {
             DateTime newValue = dtDateFrom.Value;
             if (newValue > dtDateTo.Value) newValue = dtDateTo.Value;
@@ -964,7 +964,7 @@ namespace BrareVia
             FilterResults();
         }
 
-        private void dtToDate_ValueChanged(object sender, EventArgs e)
+        private void dtDateTo_ValueChanged(object sender, EventArgs e)
         {
             DateTime newValue = dtDateTo.Value;
             if (dtDateFrom.Value > dtDateTo.Value) newValue = dtDateFrom.Value;
@@ -1039,12 +1039,12 @@ namespace BrareVia
             FilterResults();
         }
 
-        private void rbResults_CheckedChanged(object sender, EventArgs e)
+        private void rbItemsShowFull_CheckedChanged(object sender, EventArgs e)
         {
             UpdateInterface();
         }
 
-        private void rbList_CheckedChanged(object sender, EventArgs e) {
+        private void rbItemsShowSummary_CheckedChanged(object sender, EventArgs e) {
             UpdateInterface();
         }
 

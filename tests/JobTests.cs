@@ -72,7 +72,7 @@ namespace BrareVia.Tests
             using (var d = new FormDriver(FormDriver.Data))
             {
                 Assert.Equal(new[] { "3", "0002", "0004", "16-11-2015", "01-12-2015" },
-                    new[] { "tbInfoTotalReports", "tbInfoFromNumber", "tbInfolToNumber", "tbInfoDateFrom", "tbInfoDateTo" }.Select(n => d.Get<TextBox>(n).Text));
+                    new[] { "tbInfoTotalReports", "tbInfoFromNumber", "tbInfoToNumber", "tbInfoDateFrom", "tbInfoDateTo" }.Select(n => d.Get<TextBox>(n).Text));
                 Assert.Equal(new[] { "0002", "0003", "0004" }, d.Items("cbReportFrom"));
                 Assert.Equal(new[] { "0002", "0003", "0004" }, d.Items("cbReportTo"));
                 Assert.Equal(new[] { new DateTime(2015, 11, 1).ToString("yyyy/MM"), new DateTime(2015, 12, 1).ToString("yyyy/MM") }, d.Items("cbMonth"));
