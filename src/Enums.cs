@@ -1,5 +1,3 @@
-using System.Windows.Forms;
-
 namespace BrareVia
 {
     enum SearchType { FiscalReceipts, CancelledReceipts, NonFiscal, Reports }

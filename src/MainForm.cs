@@ -8,7 +8,6 @@ using System.Diagnostics;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
-using System.Drawing;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
@@ -76,7 +75,6 @@ namespace BrareVia
                     if (IsValidFolder("SSSNNNNNNNNNN.NNN", s))
                     {
                         string ecrId = s.Substring(0, s.IndexOf('.'));
-                        string sdCardNum = s.Substring(s.IndexOf('.') + 1);
                         folders.Add(s);
                         if (!cbECRID.Items.Contains(ecrId))
                         {
@@ -496,7 +494,6 @@ namespace BrareVia
 
                     // group by currency
                     ReportObject r = (ReportObject)objects[i];
-                    if (r.ZReportNum == 9) Console.Out.WriteLine("sds");
                     if (String.IsNullOrEmpty(currency)) currency = r.Currency;
                     if (!currency.Equals(r.Currency)) {
                         newFound.AddRange(FilterReportsPartial(activeFound));
@@ -587,7 +584,6 @@ namespace BrareVia
                 if (s.StartsWith("SPRZED.ZW.PTU ")) {
                     if (String.IsNullOrEmpty(key)) key += "SPRZED.ZW.PTU ";
                     keys.Add(s.Split(' ')[1]);
-                    int q = int.Parse(Totals[s].Replace(".", ""));
                     zw += int.Parse(Totals[s].Replace(".", ""));
                 } else lines.Add(BuildLine(s, Totals[s], separatorLen));
             }
@@ -611,8 +607,7 @@ namespace BrareVia
                 else return 0;
             });
             foreach (string s in lines) sb.Append(s);
-            string q2 = sb.ToString();
-            return q2;
+            return sb.ToString();
         }
 
         private List<DataObject> FilterReportsPartial(List<DataObject> objects) {
@@ -1091,9 +1086,7 @@ namespace BrareVia
             foreach (string s in data) {
                 if (s.Length > best.Length) best = s;
             }
-            int wid;
-            wid = (int)gr.MeasureString(best, body_font).Width;
-            return wid;
+            return (int)gr.MeasureString(best, body_font).Width;
         }
 
         private void btPrint_Click(object sender, EventArgs e)
